@@ -84,6 +84,17 @@ public class RetryUI : MonoBehaviour {
 		InvokeRepeating ("CheckNoAdPurchase", 0.5f, 0.5f);
 	}
 
+	/// <summary>
+	/// Polled after BuyNoAds until the purchase lands; then the banner goes and CatPromo hides, as Start does for an owner.
+	/// </summary>
+	void CheckNoAdPurchase() {
+		if (StoreInventory.GetItemBalance ("no_ads") >= 1) {
+			CancelInvoke ("CheckNoAdPurchase");
+			Heyzap.HZBannerAd.Destroy ();
+			GameObject.Find ("CatPromo").SetActive (false);
+		}
+	}
+
 	public void OpenStore() {
 		Instantiate (Resources.Load ("StoreUI") as GameObject);
 		// The canvas is hidden, not destroyed, so this screen still exists behind the store.

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class WaterModeWhenSliced : AbstractSliceHandler {
+
+  public GameObject powerup;
+
+  public override void handleSlice(GameObject[] results) {
+    // Only one flood at a time; the check goes by the object name set below.
+    if (GameObject.Find("WaterMode") == null) {
+      GameObject programmed = (GameObject)Instantiate(powerup, new Vector3(0, 20,0), Quaternion.Euler(new Vector3(0,0,0)));
+      programmed.name = "WaterMode";
+    }
+  }
+}

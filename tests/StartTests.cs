@@ -1,0 +1,19 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class StartTests : Play
+{
+    [Fact]
+    public void BootLoadsTheLevelWithTheDefaultPack()
+    {
+        Assert.Equal(1, Soomla.Store.StoreInventory.GetItemBalance("emoji_pack_default"));
+        Assert.NotNull(Find("MenuUI"));
+        Assert.Equal(15, Find("EmojiLauncher").GetComponent<EmojiLauncher>().emojis.Count);
+        Assert.Contains(PowerupLauncher.emojis, e => e.name == "alarm_clock_special");
+        Assert.True(Social.localUser.authenticated);
+        Assert.Contains(Engine.Log, l => l.Contains("No internet connection"));
+        Assert.True(Heyzap.HeyzapAds.Started);
+        Assert.Empty(Engine.Errors);
+    }
+}
