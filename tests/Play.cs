@@ -1,5 +1,7 @@
 // What every test shares: a fresh boot of the game as the example starts it, and small ways to look at the world.
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -8,10 +10,16 @@ using Xunit;
 
 public abstract class Play
 {
+    /// <summary>The game's statics as a new process has them, put back before each boot.</summary>
+    static readonly Dictionary<FieldInfo, object> fresh = typeof(PlayerController).Assembly.GetTypes()
+        .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+        .Where(f => !f.IsLiteral && !f.IsInitOnly && !f.Name.Contains('<') && !f.DeclaringType.Name.Contains('<'))
+        .ToDictionary(f => f, f => f.GetValue(null));
+
     protected Play()
     {
+        foreach (KeyValuePair<FieldInfo, object> kv in fresh) kv.Key.SetValue(null, kv.Value is System.ICloneable c ? c.Clone() : kv.Value);
         UnityEngine.Random.InitState(7);
-        PlayerController.PlayedRounds = 0;
         GameHost.Boot();
         Engine.Run(2);
     }

@@ -378,21 +378,20 @@ namespace UnityEngine
                 Vector3 w = rb.angularVelocity;
                 if (w.magnitude > 0) rb.transform.rotation = Quaternion.AngleAxis(w.magnitude * dt * Mathf.Rad2Deg, w) * rb.transform.rotation;
             }
-            // OnCollisionEnter when a collider of a body starts to overlap another collider.
+            // OnCollisionEnter on both sides when two colliders, one of them on a body, start to overlap.
             List<Collider> colliders = world.Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components).OfType<Collider>().Where(c => c.enabled).ToList();
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
-            foreach (Collider a in colliders)
-            {
-                if (a.GetComponent<Rigidbody>() == null) continue;
-                foreach (Collider b in colliders)
+            for (int i = 0; i < colliders.Count; i++)
+                for (int j = i + 1; j < colliders.Count; j++)
                 {
-                    if (a == b || !a.bounds.Intersects(b.bounds)) continue;
+                    Collider a = colliders[i], b = colliders[j];
+                    if ((a.GetComponent<Rigidbody>() == null && b.GetComponent<Rigidbody>() == null) || !a.bounds.Intersects(b.bounds)) continue;
                     now.Add((a, b));
                     if (touching.Contains((a, b))) continue;
-                    Collision hit = new Collision(b.gameObject, new ContactPoint((a.bounds.center + b.bounds.center) / 2, (a.bounds.center - b.bounds.center).normalized));
-                    foreach (Behaviour s in a.GetComponents<Behaviour>()) Call(s, "OnCollisionEnter", hit);
+                    Vector3 point = (a.bounds.center + b.bounds.center) / 2, normal = (a.bounds.center - b.bounds.center).normalized;
+                    foreach (Behaviour s in a.GetComponents<Behaviour>()) Call(s, "OnCollisionEnter", new Collision(b.gameObject, new ContactPoint(point, normal)));
+                    foreach (Behaviour s in b.GetComponents<Behaviour>()) Call(s, "OnCollisionEnter", new Collision(a.gameObject, new ContactPoint(point, -normal)));
                 }
-            }
             touching = now;
         }
     }
