@@ -118,11 +118,13 @@ namespace Soomla.Store
 
         /// <summary>
         /// For tests only: the market's approval of a purchase, which this stand-in never gives by itself.
-        /// Raises OnItemPurchased for the item; it does not give the item (the game's handler does).
+        /// Gives the item, as Soomla does on a paid purchase, then raises OnItemPurchased.
         /// </summary>
         public static void CompletePurchase(string itemId)
         {
-            if (StoreInfo.Find(itemId) is PurchasableVirtualItem item) StoreEvents.ItemPurchased(item, "");
+            if (!(StoreInfo.Find(itemId) is PurchasableVirtualItem item)) return;
+            StoreInventory.GiveItem(itemId, 1);
+            StoreEvents.ItemPurchased(item, "");
         }
     }
 }

@@ -148,7 +148,7 @@ namespace UnityEngine
         {
             foreach (GameObject o in Hierarchy(g).ToList())
             {
-                if (!o.active) continue;
+                if (!o.active && o != g) continue;
                 foreach (Behaviour b in o.components.OfType<Behaviour>().ToList())
                 {
                     if (nowActive) { if (!b.awoken) Awaken(b); else if (b.isEnabled) Call(b, "OnEnable"); }
