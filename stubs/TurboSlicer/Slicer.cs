@@ -11,25 +11,27 @@ public abstract class AbstractSliceHandler : MonoBehaviour
 
 /// <summary>
 /// While the pointer is held, slices each object with an enabled Collider and a slice handler that the pointer's path
-/// since the last frame crosses.
+/// since the last frame crosses. Pieces made during a stroke can be cut by a later stroke, not by the same one.
 /// </summary>
 public class PointerSlicer : MonoBehaviour
 {
     public float pieceGap = 0.25f;
     bool tracking;
     Vector3 last;
+    HashSet<GameObject> madeThisStroke = new HashSet<GameObject>();
 
     void Update()
     {
         if (!Input.GetMouseButton(0) || Camera.main == null)
         {
             tracking = false;
+            madeThisStroke.Clear();
             return;
         }
         Vector3 now = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         if (tracking && now != last)
         {
-            List<GameObject> cut = Engine.Live().Where(g => g.activeInHierarchy && !g.destroying && g.GetComponent<AbstractSliceHandler>() != null
+            List<GameObject> cut = Engine.Live().Where(g => g.activeInHierarchy && !g.destroying && !madeThisStroke.Contains(g) && g.GetComponent<AbstractSliceHandler>() != null
                 && g.GetComponent<Collider>() != null && g.GetComponent<Collider>().enabled && Crosses(last, now, g.GetComponent<Collider>().bounds)).ToList();
             foreach (GameObject g in cut) Slice(g, now - last);
         }
@@ -68,6 +70,7 @@ public class PointerSlicer : MonoBehaviour
         {
             pieces[i] = Instantiate(piece ? piece : target, target.transform.position + (i == 0 ? across : -across), target.transform.rotation);
             pieces[i].name = piece ? piece.name : target.name;
+            madeThisStroke.Add(pieces[i]);
             Rigidbody rb = pieces[i].GetComponent<Rigidbody>();
             if (rb != null && body != null) rb.velocity = body.velocity;
         }
