@@ -8,7 +8,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public abstract class Play
+public abstract class Play : System.IDisposable
 {
     /// <summary>The game's statics as a new process has them, put back before each boot.</summary>
     static readonly Dictionary<FieldInfo, object> fresh = typeof(PlayerController).Assembly.GetTypes()
@@ -23,6 +23,9 @@ public abstract class Play
         GameHost.Boot();
         Engine.Run(2);
     }
+
+    /// <summary>Nothing that the game ran threw or logged an error.</summary>
+    public void Dispose() { Assert.Empty(Engine.Errors); }
 
     protected static void Wait(float seconds) { Engine.Run(seconds); }
     protected static void Tap(string name) { Assert.True(GameHost.Tap(name), "no button " + name); }

@@ -4,11 +4,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>A fresh boot, ways to bring specials in as the game would meet them, and no errors at the end.</summary>
-public abstract class PowerPlay : Play, IDisposable
+/// <summary>Ways to bring specials in as the game would meet them.</summary>
+public abstract class PowerPlay : Play
 {
-    public void Dispose() { Assert.Empty(Engine.Errors); }
-
     /// <summary>Places a copy of a prefab from Resources at a quiet spot on screen and swipes across it.</summary>
     protected static void SliceNew(string path, float x = -9, float y = 18)
     {

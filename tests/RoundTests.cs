@@ -7,11 +7,8 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public abstract class Round : Play, IDisposable
+public abstract class Round : Play
 {
-    /// <summary>Nothing that the game ran threw or logged an error.</summary>
-    public void Dispose() { Assert.Empty(Engine.Errors); }
-
     protected static void Frame() { Engine.Step(GameHost.Frame); }
     protected static Vector3 V(float x, float y) { return new Vector3(x, y, 0); }
     protected static Button Btn(string name) { return Find(name).GetComponent<Button>(); }

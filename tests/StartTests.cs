@@ -17,6 +17,5 @@ public class StartTests : Play
         Assert.Contains(Engine.Log, l => l.Contains("No internet connection"));
         Assert.True(Heyzap.HeyzapAds.Started);
         Assert.True(Supersonic.Agent.Started);
-        Assert.Empty(Engine.Errors);
     }
 }
