@@ -10,12 +10,10 @@ namespace UnityEngine
         public static float timeScale = 1;
         public static float fixedDeltaTime = 0.02f;
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static int frameCount { get; private set; }
         internal static void Advance(float seconds)
         {
-            unscaledDeltaTime = seconds;
             deltaTime = seconds * timeScale;
             time += deltaTime;
             frameCount++;
@@ -32,7 +30,7 @@ namespace UnityEngine
     {
         public Vector3 velocity, angularVelocity;
         public float mass = 1;
-        public bool useGravity = true, isKinematic;
+        public bool useGravity = true;
         /// <summary>A force over one fixed step: velocity changes by force ÷ mass × fixedDeltaTime.</summary>
         public void AddForce(Vector3 force) { velocity += force / mass * Time.fixedDeltaTime; }
     }
@@ -131,7 +129,6 @@ namespace UnityEngine
         public static int touchCount { get { return 0; } }
         public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
         public static bool GetMouseButton(int button) { return button == 0 && held; }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && held && !wasHeld; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && !held && wasHeld; }
         internal static void Set(Vector2 position, bool down) { mousePosition = position; held = down; }
         internal static void EndFrame() { wasHeld = held; }
@@ -161,7 +158,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Write(message, false); }
-        public static void LogWarning(object message) { Write(message, false); }
         public static void LogError(object message) { Write(message, true); }
         static void Write(object message, bool error)
         {

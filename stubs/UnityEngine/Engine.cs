@@ -373,7 +373,7 @@ namespace UnityEngine
         {
             foreach (Rigidbody rb in world.Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components).OfType<Rigidbody>().ToList())
             {
-                if (rb.useGravity && !rb.isKinematic) rb.velocity += Physics.gravity * dt;
+                if (rb.useGravity) rb.velocity += Physics.gravity * dt;
                 rb.transform.position += rb.velocity * dt;
                 Vector3 w = rb.angularVelocity;
                 if (w.magnitude > 0) rb.transform.rotation = Quaternion.AngleAxis(w.magnitude * dt * Mathf.Rad2Deg, w) * rb.transform.rotation;

@@ -27,8 +27,6 @@ namespace UnityEngine
             return prefab;
         }
 
-        public static T Load<T>(string path) where T : Object { return Load(path) as T; }
-
         public static T[] LoadAll<T>(string folder) where T : Object
         {
             string dir = Path.Combine(Root, folder);

@@ -32,26 +32,21 @@ namespace UnityEngine.UI
         public Button() { onClick.owner = this; }
     }
 
-    /// <summary>Listeners added in code, and the one call that a prefab names ("Component.Method [argument]") on its root.</summary>
+    /// <summary>The one call that a prefab names ("Component.Method [argument]"), made on the prefab's root.</summary>
     public class UnityEvent
     {
         internal string call;
         internal Button owner;
-        List<Action> listeners = new List<Action>();
-        public void AddListener(Action action) { listeners.Add(action); }
         public void Invoke()
         {
-            if (call != null)
-            {
-                string[] parts = call.Split(new[] { ' ' }, 2);
-                string[] target = parts[0].Split('.');
-                Component c = null;
-                foreach (Component k in owner.transform.root.gameObject.components) if (k.GetType().Name == target[0]) c = k;
-                MethodInfo m = Engine.Method(c.GetType(), target[1]);
-                try { m.Invoke(c, parts.Length > 1 ? new object[] { parts[1] } : null); }
-                catch (TargetInvocationException e) { Engine.LogException(e.InnerException); }
-            }
-            foreach (Action a in listeners.ToArray()) a();
+            if (call == null) return;
+            string[] parts = call.Split(new[] { ' ' }, 2);
+            string[] target = parts[0].Split('.');
+            Component c = null;
+            foreach (Component k in owner.transform.root.gameObject.components) if (k.GetType().Name == target[0]) c = k;
+            MethodInfo m = Engine.Method(c.GetType(), target[1]);
+            try { m.Invoke(c, parts.Length > 1 ? new object[] { parts[1] } : null); }
+            catch (TargetInvocationException e) { Engine.LogException(e.InnerException); }
         }
     }
 
