@@ -315,7 +315,7 @@ namespace UnityEngine
             {
                 if (c.done) continue;
                 if (!c.owner || !c.owner.gameObject.activeInHierarchy) { coroutines.Remove(c); continue; }
-                if (endOfFrame != c.waiting is WaitForEndOfFrame) continue;
+                if (endOfFrame != c.waiting is WaitForEndOfFrame || (!endOfFrame && c.frame == Time.frameCount)) continue;
                 if (c.waiting is WaitForSeconds && Time.time < c.resumeAt) continue;
                 if (c.waiting is Coroutine inner && !inner.done) continue;
                 Advance(c);
@@ -324,6 +324,7 @@ namespace UnityEngine
 
         static void Advance(Coroutine c)
         {
+            c.frame = Time.frameCount;
             try
             {
                 while (c.stack.Count > 0)
