@@ -70,6 +70,7 @@ public class RuleTests : Round
         Assert.Equal(queue.Skip(1), now.Take(2));
         Assert.Equal(new[] { 2f, 0f, -2f }, now.Select(h => h.transform.position.x));
         Assert.Equal(new[] { 0.4f, 0.3f, 0.2f }, now.Select(h => h.transform.localScale.x));
+        Assert.Equal(new[] { 1f, 0.5f, 0.5f }, now.Select(h => h.GetComponent<Renderer>().material.GetFloat("_Transparency")));
         Assert.False(now[2].GetComponent<Collider>().enabled);
         SwipeAcross(Place(Find("EmojiLauncher").GetComponent<EmojiLauncher>().emojis.First(e => e.name != now[0].name).name, 0, 12));
         Assert.NotNull(Find("RetryUI"));
