@@ -29,8 +29,6 @@ namespace Heyzap
         public static bool Shown { get; private set; }
         /// <summary>Position of the banner last shown.</summary>
         public static string Position { get; private set; }
-        /// <summary>The listener last set; this stand-in never calls it (no banner ever loads).</summary>
-        public static AdDisplayListener Listener { get; private set; }
 
         public static void ShowWithOptions(HZBannerShowOptions options)
         {
@@ -39,7 +37,8 @@ namespace Heyzap
             Debug.Log("Heyzap: banner shown at " + Position);
         }
 
-        public static void SetDisplayListener(AdDisplayListener listener) { Listener = listener; }
+        /// <summary>No banner ever loads here, so the listener is never called.</summary>
+        public static void SetDisplayListener(AdDisplayListener listener) { }
 
         public static void Destroy()
         {
@@ -47,20 +46,18 @@ namespace Heyzap
             Debug.Log("Heyzap: banner destroyed");
         }
 
-        internal static void ResetStandIn() { Shown = false; Position = null; Listener = null; }
+        internal static void ResetStandIn() { Shown = false; Position = null; }
     }
 
     public static class HZVideoAd
     {
         static bool fetched;
-        public static int FetchCount { get; private set; }
         public static int ShownCount { get; private set; }
 
         /// <summary>A fetched video is available until shown.</summary>
         public static void Fetch()
         {
             fetched = true;
-            FetchCount++;
             Debug.Log("Heyzap: video fetched");
         }
 
@@ -74,7 +71,7 @@ namespace Heyzap
             Debug.Log("Heyzap: video shown");
         }
 
-        internal static void ResetStandIn() { fetched = false; FetchCount = 0; ShownCount = 0; }
+        internal static void ResetStandIn() { fetched = false; ShownCount = 0; }
     }
 
     public static class HZInterstitialAd

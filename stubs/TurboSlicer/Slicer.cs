@@ -1,6 +1,5 @@
 // Stand-in for the Turbo Slicer mesh-slicing library: slice handlers and a pointer slicer of our own that cuts objects in two halves.
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 
@@ -57,12 +56,7 @@ public class PointerSlicer : MonoBehaviour
     /// <summary>Two pieces, copies of "name_sliced" beside the object's prefab where there is one, else of the object itself.</summary>
     void Slice(GameObject target, Vector3 stroke)
     {
-        GameObject piece = null;
-        if (target.prefabPath != null)
-        {
-            string dir = Path.GetDirectoryName(target.prefabPath).Replace('\\', '/');
-            piece = Resources.Load((dir.Length > 0 ? dir + "/" : "") + Path.GetFileName(target.prefabPath) + "_sliced") as GameObject;
-        }
+        GameObject piece = target.prefabPath != null ? Resources.Load(target.prefabPath + "_sliced") as GameObject : null;
         Vector3 across = new Vector3(-stroke.y, stroke.x, 0).normalized * (pieceGap / 2);
         Rigidbody body = target.GetComponent<Rigidbody>();
         GameObject[] pieces = new GameObject[2];

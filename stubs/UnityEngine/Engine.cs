@@ -173,8 +173,8 @@ namespace UnityEngine
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject copy = CopyTree(original, map);
             copy.name = original.name + "(Clone)";
-            foreach (GameObject g in Hierarchy(copy))
-                foreach (Component c in g.components) CopyFields((Component)map.First(kv => kv.Value == c).Key, c, map);
+            foreach (KeyValuePair<Object, Object> kv in map)
+                if (kv.Key is Component from) CopyFields(from, (Component)kv.Value, map);
             if (position.HasValue) copy.transform.position = position.Value;
             if (rotation.HasValue) copy.transform.rotation = rotation.Value;
             foreach (GameObject g in Hierarchy(copy).ToList()) foreach (Component c in g.components.ToList()) Awaken(c);
@@ -185,7 +185,6 @@ namespace UnityEngine
         {
             GameObject copy = new GameObject(original.name) { tag = original.tag, active = original.active, prefabPath = original.prefabPath };
             map[original] = copy;
-            map[original.transform] = copy.transform;
             if (original.transform is RectTransform) copy.transform.BecomeRect();
             map[original.transform] = copy.transform;
             foreach (Component c in original.components.Skip(1))
