@@ -33,6 +33,22 @@ public class SliceTests : Round
     }
 
     [Fact]
+    public void AStrokeCutsAnEmojiInTheFrameAfterItsLaunch()
+    {
+        Tap("TimeAttackMode");
+        float y = Find("EmojiLauncher").transform.position.y + 0.2f;
+        Engine.SetPointer(Camera.main.WorldToScreenPoint(V(-12.5f, y)), true);
+        GameObject[] before = Emoji();
+        GameObject launched = null;
+        Until(() => (launched = Emoji().Except(before).FirstOrDefault(e => !e.name.Contains("special"))) != null);
+        Engine.SetPointer(Camera.main.WorldToScreenPoint(V(12.5f, y)), true);
+        Frame();
+        Assert.False(launched);
+        Release();
+        Assert.NotEqual("0", Text("Score"));
+    }
+
+    [Fact]
     public void OneStrokeThroughThreeEmojiBanksSix()
     {
         Tap("TimeAttackMode");

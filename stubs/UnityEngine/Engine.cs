@@ -72,12 +72,8 @@ namespace UnityEngine
                 foreach (Behaviour b in Behaviours()) if (b.started && b.isActiveAndEnabled) Call(b, "FixedUpdate");
                 PhysicsStep(Time.fixedDeltaTime);
             }
-            foreach (Behaviour b in Behaviours())
-            {
-                if (!b.isActiveAndEnabled) continue;
-                if (!b.started) { b.started = true; Call(b, "Start"); }
-                if (b.isActiveAndEnabled) Call(b, "Update");
-            }
+            foreach (Behaviour b in Behaviours()) if (!b.started && b.isActiveAndEnabled) { b.started = true; Call(b, "Start"); }
+            foreach (Behaviour b in Behaviours()) if (b.started && b.isActiveAndEnabled) Call(b, "Update");
             RunInvokes();
             RunCoroutines(false);
             foreach (Behaviour b in Behaviours()) if (b.started && b.isActiveAndEnabled) Call(b, "LateUpdate");
