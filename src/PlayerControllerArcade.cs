@@ -43,6 +43,13 @@ public class PlayerControllerArcade : MonoBehaviour
             PowerupLauncher.emojis.Remove(SpecialTeamd);
         }
 
+        GameObject SpecialHalo = PowerupLauncher.emojis.Where(obj => obj.name == "smiley_halo_special").SingleOrDefault();
+        if (SpecialHalo == null)
+        {
+            SpecialHalo = Resources.Load("emoji_pack_category/emoji_pack_default/smiley_halo_special") as GameObject;
+            PowerupLauncher.emojis.Add(SpecialHalo);
+        }
+
         // The round starts with four lives, even though the field starts at 3.
         livesRemaining = 4;
         // The lives display and the game-over check are polled every 0.1 s, not triggered by a
