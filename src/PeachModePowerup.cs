@@ -7,8 +7,6 @@ public class PeachModePowerup : MonoBehaviour {
 
     void Start () {
 
-        PeachModeScore = 0;
-
         MainCamera = GameObject.Find("Main Camera").GetComponent<Camera>();
         StartThePeach(1);
     }	
@@ -18,7 +16,6 @@ public class PeachModePowerup : MonoBehaviour {
     /// physics still runs at the normal rate per real second.
     /// </summary>
     public void StartThePeach(int runtime = 5) {
-        PeachModeScore = 0;
         PlayerController.PeachMode = true;
         Time.timeScale = 0.1f;
         Time.fixedDeltaTime = 0.002f;

@@ -9,7 +9,7 @@ public class PeachModeWhenSliced : AbstractSliceHandler
     public override void handleSlice(GameObject[] results)
     {
 
-        // Counts slices made during this power-up. The count is reset on start and on stop.
+        // Counts slices made during this power-up. The count is reset when it stops.
         PeachModePowerup.PeachModeScore++;
 
         GameObject go;
