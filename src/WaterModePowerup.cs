@@ -15,6 +15,7 @@ public class WaterModePowerup : MonoBehaviour {
         foreach (AudioSource audio in this.GetComponents<AudioSource>()) {
             audio.Play();
         }
+        GameObject.Find("Main Camera").GetComponent<UnderwaterEffect>().enabled = true;
 
         Debug.Log("***** STARTING THE WATER");
         // The water lasts runtime seconds; destroying the object runs OnDestroy, which restores

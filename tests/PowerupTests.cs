@@ -78,9 +78,13 @@ public class PowerupTests : PowerPlay
     }
 
     [Fact]
-    public void HaloAddsALifeInArcade()
+    public void HaloAddsALifeInArcadeAfterATimeAttackRound()
     {
+        Tap("TimeAttackMode");
+        Wait(70);
+        Tap("MenuButton");
         Tap("ArcadeMode");
+        Assert.Contains(PowerupLauncher.emojis, e => e.name == "smiley_halo_special");
         Wait(0.5f);
         SliceNew("emoji_pack_default/smiley_halo_special");
         Wait(0.2f);
@@ -135,12 +139,12 @@ public class PowerupTests : PowerPlay
     {
         Tap("TimeAttackMode");
         Wait(1);
-        SliceNew("emoji_pack_3/peach_special");
         int score = PlayerController.totalScore;
+        SliceNew("emoji_pack_3/peach_special");
         SliceNew("emoji_pack_3/peach_special", -9, 15);
         SwipeAcross(Emoji().First(e => e.GetComponent<PeachModeWhenSliced>() && e.transform.position.y < 16));
         int more = PlayerController.totalScore - score;
-        Assert.True(more > 1);
+        Assert.True(more > 2);
         Assert.Equal("+" + more, Text("PeachModeScoreText"));
         Wait(5);
         Assert.Equal(0.1f, Time.timeScale);
@@ -167,6 +171,8 @@ public class PowerupTests : PowerPlay
         Assert.Equal(Vector3.up, Physics.gravity);
         AudioSource sound = Find("WaterMode").GetComponent<AudioSource>();
         Transform fish = Find("Fish").transform;
+        UnderwaterEffect underwater = Camera.main.GetComponent<UnderwaterEffect>();
+        Assert.True(underwater.enabled);
         float fishX = fish.position.x;
         HashSet<GameObject> seen = new HashSet<GameObject>(Emoji());
         int launched = 0;
@@ -187,6 +193,7 @@ public class PowerupTests : PowerPlay
         Wait(3.5f);
         Assert.Equal(new Vector3(0, -12.5f, 0), Physics.gravity);
         Assert.False(sound.isPlaying);
+        Assert.False(underwater.enabled);
         Assert.Null(Find("WaterMode"));
         Assert.NotNull(Find("Player").GetComponent<PlayerControllerTimeAttack>());
     }
