@@ -255,7 +255,7 @@ public class EmojiLauncher : MonoBehaviour
 				LeanTween.moveX (gameObject, 5, 2).setLoopPingPong ();
 		
 				if (PowerupLauncher.hunterMode) {
-						int launchHunted = UnityEngine.Random.Range (0, EmojiToLaunch);
+						int launchHunted = UnityEngine.Random.Range (0, (EmojiToLaunch + 1) / 2) * 2;
 						for (int i = 0; i < EmojiToLaunch; i++) {
 								yield return new WaitForSeconds (TimeToLaunch);
 				
@@ -267,7 +267,7 @@ public class EmojiLauncher : MonoBehaviour
 										LaunchEmoji (emojisToLaunch);
 								}
 								// The loop also increments i, so only about half of EmojiToLaunch
-								// are fired; launchHunted may be skipped when odd.
+								// are fired; launchHunted is even, so it is reached.
 								i += 1;
 						}
 				} else {
@@ -285,7 +285,7 @@ public class EmojiLauncher : MonoBehaviour
 		IEnumerator LaunchEmojiStandard ()
 		{
 				if (PowerupLauncher.hunterMode) {
-						int launchHunted = UnityEngine.Random.Range (0, EmojiToLaunch);
+						int launchHunted = UnityEngine.Random.Range (0, (EmojiToLaunch + 1) / 2) * 2;
 						for (int i = 0; i < EmojiToLaunch; i++) {
 								yield return new WaitForSeconds (TimeToLaunch);
 				

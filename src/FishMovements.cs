@@ -29,9 +29,8 @@ public class FishMovements : MonoBehaviour {
   void OnCollisionEnter(Collision collision) {
     Debug.Log("Collision");
     foreach (ContactPoint contact in collision.contacts) {
-      // Target comes from the contact normal alone, not the start point, so it sits near the world
-      // origin; the last contact wins.
-      rndShift = maxDist * contact.normal;
+      // Target lies maxDist from the start along the contact normal; the last contact wins.
+      rndShift = startingPoint + maxDist * contact.normal;
       rndShift.y = startingPoint.y;
     }
   }

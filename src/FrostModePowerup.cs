@@ -39,7 +39,7 @@ public class FrostModePowerup : MonoBehaviour {
 			audio.Stop();
 		}
 		LeanTween.value(gameObject, updateFrostAmount, .4f, 0f, 1f);
-		MainCamera.GetComponent<FrostEffect>().enabled = false;
+		if (MainCamera) MainCamera.GetComponent<FrostEffect>().enabled = false;
 		// Restores the game speed rather than 1, and scales fixedDeltaTime the same way, e.g.
 		// speed 1.5 gives 0.03.
 		Time.timeScale = PlayerController.gameSpeed;
@@ -54,7 +54,7 @@ public class FrostModePowerup : MonoBehaviour {
 	}
 	void OnDestroy() {
 		StopTheFrost();
-		MainCamera.GetComponent<FrostEffect>().enabled = false;
+		if (MainCamera) MainCamera.GetComponent<FrostEffect>().enabled = false;
 	}
 
 }

@@ -30,8 +30,6 @@ public class PowerupLauncher : MonoBehaviour
 
     private void OnEnable()
     {
-        AllocateNextSpecial();
-
         CooldownTimeToLaunch = 0.5f;
         counting = false;
 
@@ -51,6 +49,8 @@ public class PowerupLauncher : MonoBehaviour
         {
             hunterMode = true;
         }
+
+        AllocateNextSpecial();
 
         // Starts after a 1 second delay. In Arcade no coroutine starts here, because Update drives
         // the launch instead.

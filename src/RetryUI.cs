@@ -143,11 +143,17 @@ public class RetryUI : MonoBehaviour {
 		}
 	}
 
+	private bool movedUp = false;
+
 	private void MoveUpUI() {
+		// Start and the banner's "loaded" both call this, so the buttons are raised only once.
+		if (movedUp) {
+			return;
+		}
+		movedUp = true;
 		string[] moveButtons = { "CatPromo", "EmojiPacks" };
 		for (int i = 0; i < moveButtons.Length; i++) {
-			// Raises each button by 40 units so it sits above the bottom banner. Every call moves
-			// the buttons again.
+			// Raises each button by 40 units so it sits above the bottom banner.
 			GameObject.Find (moveButtons [i]).transform.position = GameObject.Find (moveButtons [i]).transform.position + new Vector3 (0, 40, 0);
 		}
 	}

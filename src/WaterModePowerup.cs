@@ -32,7 +32,7 @@ public class WaterModePowerup : MonoBehaviour {
             audio.Stop();
         }
 
-        if (GameObject.Find("Main Camera").GetComponent(typeof(UnderwaterEffect))) {
+        if (GameObject.Find("Main Camera") && GameObject.Find("Main Camera").GetComponent(typeof(UnderwaterEffect))) {
             UnderwaterEffect underwaterScript = (UnderwaterEffect)GameObject.Find("Main Camera").GetComponent(typeof(UnderwaterEffect));
             if (underwaterScript) {
                 underwaterScript.enabled = false;

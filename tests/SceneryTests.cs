@@ -85,6 +85,6 @@ public class SceneryTests : PowerPlay
         rock.AddComponent<Collider>();
         rock.transform.position = fish.transform.position + new Vector3(0.5f, 0, 0);
         Wait(1 / 60f);
-        Assert.Equal(new Vector3(-5, 10, 0), swim.rndShift);
+        Assert.Equal(new Vector3(-3, 10, 0), swim.rndShift);
     }
 }
