@@ -9,7 +9,7 @@ public class AddLifeWhenSliced : AbstractSliceHandler {
 		Vector2 swordPos = ComboHandler.GetSwordPosition();
 		
 		lifeUI = Instantiate(LifeAdd, swordPos, 
-		                     Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+		                     Quaternion.Euler(new Vector3(0, 0, 0)));
 		lifeUI.name = "LifeAdd";
 		lifeUI.transform.parent = GameObject.Find("GameUI").transform;
 		

@@ -8,7 +8,7 @@ public class AddTimeWhenSliced : AbstractSliceHandler {
 		Vector2 swordPos = ComboHandler.GetSwordPosition();
 		
 		timeUI = Instantiate(TimeAdd, swordPos, 
-		                              Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+		                              Quaternion.Euler(new Vector3(0, 0, 0)));
 		timeUI.name = "TimeAdd";
 		timeUI.transform.parent = GameObject.Find("GameUI").transform;
 

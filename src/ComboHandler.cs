@@ -76,7 +76,7 @@ public class ComboHandler : MonoBehaviour {
 		float deltaY = pointTwo.y - pointOne.y;
 		float deltaX = pointTwo.x - pointOne.x;
 		
-		return Mathf.Atan2(deltaY, deltaX) * (180/Mathf.PI);
+		return Mathf.Atan2(deltaY, deltaX) * Mathf.Rad2Deg;
 	}
 
 	/// <summary>

@@ -334,11 +334,11 @@ public class EmojiLauncher : MonoBehaviour
 
 		
 				if (this.isActiveAndEnabled) {
-						int emojiToTest = Random.Range (0, EmojiList.Count);
+						int emojiIndex = Random.Range (0, EmojiList.Count);
 						// Skips null entries, such as an unmatched hunted emoji.
-						if (EmojiList [emojiToTest] != null) {
-								GameObject tmp = (GameObject)Instantiate (EmojiList [emojiToTest], transform.position, transform.rotation);
-								tmp.name = EmojiList [emojiToTest].name;
+						if (EmojiList [emojiIndex] != null) {
+								GameObject tmp = Instantiate (EmojiList [emojiIndex], transform.position, transform.rotation);
+								tmp.name = EmojiList [emojiIndex].name;
 				
 								// Party mode leaves spawned bombs without launch velocity rather
 								// than destroying them.

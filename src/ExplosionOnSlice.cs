@@ -5,7 +5,7 @@ public class ExplosionOnSlice : AbstractSliceHandler {
 	
 	public override void handleSlice(GameObject[] results) {
 		GameObject explode = Instantiate(explosion, this.gameObject.transform.position,
-		                              Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+		                              Quaternion.Euler(new Vector3(0, 0, 0)));
 		explode.name = "Explosion";
 
 		if (GameObject.Find("Player").GetComponent<PlayerControllerArcade>()) {

@@ -7,8 +7,8 @@ public class JungleModeWhenSliced : AbstractSliceHandler {
   public override void handleSlice(GameObject[] results) {
     // Only one jungle at a time; ScoreWhenSliced doubles slices while an object of this name exists.
     if (GameObject.Find("JungleMode") == null) {
-      GameObject programmed = (GameObject)Instantiate(powerup, new Vector3(0, 20,0), Quaternion.Euler(new Vector3(0,0,0)));
-      programmed.name = "JungleMode";
+      GameObject jungleMode = Instantiate(powerup, new Vector3(0, 20,0), Quaternion.Euler(new Vector3(0,0,0)));
+      jungleMode.name = "JungleMode";
     }
   }
 }

@@ -34,7 +34,7 @@ public class PeachModeWhenSliced : AbstractSliceHandler
         // Only one power-up object runs at a time. Further slices extend the score but not the
         // duration.
         if (!GameObject.Find("PeachMode")) {
-            GameObject myPeach = Instantiate(powerup, new Vector3(0, 20, 0), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            GameObject myPeach = Instantiate(powerup, new Vector3(0, 20, 0), Quaternion.Euler(new Vector3(0, 0, 0)));
             myPeach.name = "PeachMode";
         }
 

@@ -37,10 +37,10 @@ public class PlayerControllerArcade : MonoBehaviour
 
         // The clock special is removed from arcade, so it cannot appear in this mode.
         // SingleOrDefault throws if the list holds it twice.
-        GameObject SpecialTeamd = PowerupLauncher.emojis.Where(obj => obj.name == "alarm_clock_special").SingleOrDefault();
-        if (SpecialTeamd != null)
+        GameObject SpecialClock = PowerupLauncher.emojis.Where(obj => obj.name == "alarm_clock_special").SingleOrDefault();
+        if (SpecialClock != null)
         {
-            PowerupLauncher.emojis.Remove(SpecialTeamd);
+            PowerupLauncher.emojis.Remove(SpecialClock);
         }
 
         GameObject SpecialHalo = PowerupLauncher.emojis.Where(obj => obj.name == "smiley_halo_special").SingleOrDefault();

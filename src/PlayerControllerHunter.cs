@@ -63,17 +63,17 @@ public class PlayerControllerHunter : MonoBehaviour
 
         // Hunter mode excludes the halo special and makes sure the clock special is present,
         // adding it from Resources if it is missing.
-        GameObject SpecialTeamd = PowerupLauncher.emojis.Where(obj => obj.name == "smiley_halo_special").SingleOrDefault();
-        if (SpecialTeamd != null)
+        GameObject SpecialHalo = PowerupLauncher.emojis.Where(obj => obj.name == "smiley_halo_special").SingleOrDefault();
+        if (SpecialHalo != null)
         {
-            PowerupLauncher.emojis.Remove(SpecialTeamd);
+            PowerupLauncher.emojis.Remove(SpecialHalo);
         }
 
-        GameObject SpecialPhone = PowerupLauncher.emojis.Where(obj => obj.name == "alarm_clock_special").SingleOrDefault();
-        if (SpecialPhone == null)
+        GameObject SpecialClock = PowerupLauncher.emojis.Where(obj => obj.name == "alarm_clock_special").SingleOrDefault();
+        if (SpecialClock == null)
         {
-            SpecialPhone = Resources.Load("emoji_pack_category/emoji_pack_default/alarm_clock_special") as GameObject;
-            PowerupLauncher.emojis.Add(SpecialPhone);
+            SpecialClock = Resources.Load("emoji_pack_category/emoji_pack_default/alarm_clock_special") as GameObject;
+            PowerupLauncher.emojis.Add(SpecialClock);
 
         }
 
@@ -105,7 +105,7 @@ public class PlayerControllerHunter : MonoBehaviour
         {
 
             int r = UnityEngine.Random.Range(0, emojiLauncher.emojis.Count);
-            GameObject emoji = Instantiate(emojiLauncher.emojis[r], new Vector3(2 - (i * 2), 17.5f, 0), Quaternion.Euler(new Vector3(0, 45, 0))) as GameObject;
+            GameObject emoji = Instantiate(emojiLauncher.emojis[r], new Vector3(2 - (i * 2), 17.5f, 0), Quaternion.Euler(new Vector3(0, 45, 0)));
             emoji.name = emojiLauncher.emojis[r].name;
 
             // Scale for slot i is 0.4 − 0.1·i: 0.4, 0.3, 0.2.
@@ -158,7 +158,7 @@ public class PlayerControllerHunter : MonoBehaviour
         hunted[1].transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
 
         int r = UnityEngine.Random.Range(0, emojiLauncher.emojis.Count);
-        hunted[2] = Instantiate(emojiLauncher.emojis[r], new Vector3(- 2, 17.5f, 0), Quaternion.Euler(new Vector3(0, 45, 0))) as GameObject;
+        hunted[2] = Instantiate(emojiLauncher.emojis[r], new Vector3(- 2, 17.5f, 0), Quaternion.Euler(new Vector3(0, 45, 0)));
         hunted[2].transform.localScale = new Vector3(0.2f, 0.2f, 0.2f);
         // The name is reset to the prefab name so it matches launched emojis and drops Unity's
         // "(Clone)" suffix.

@@ -51,24 +51,24 @@ public class PlayerControllerTimeAttack : MonoBehaviour
         GameObject.Find("GameUI").GetComponent<UserInterface>().InitialiseTimeUI();
 
         // Time attack removes the halo special and makes sure the clock special can spawn.
-        GameObject SpecialTeamd = PowerupLauncher.emojis.Where(obj => obj.name == "smiley_halo_special").SingleOrDefault();
-        if (SpecialTeamd != null)
+        GameObject SpecialHalo = PowerupLauncher.emojis.Where(obj => obj.name == "smiley_halo_special").SingleOrDefault();
+        if (SpecialHalo != null)
         {
-            PowerupLauncher.emojis.Remove(SpecialTeamd);
+            PowerupLauncher.emojis.Remove(SpecialHalo);
         }
 
-        GameObject SpecialPhone = PowerupLauncher.emojis.Where(obj => obj.name == "alarm_clock_special").SingleOrDefault();
-        if (SpecialPhone == null)
+        GameObject SpecialClock = PowerupLauncher.emojis.Where(obj => obj.name == "alarm_clock_special").SingleOrDefault();
+        if (SpecialClock == null)
         {
-            SpecialPhone = Resources.Load("emoji_pack_category/emoji_pack_default/alarm_clock_special") as GameObject;
-            PowerupLauncher.emojis.Add(SpecialPhone);
+            SpecialClock = Resources.Load("emoji_pack_category/emoji_pack_default/alarm_clock_special") as GameObject;
+            PowerupLauncher.emojis.Add(SpecialClock);
 
         }
         // Preview never includes the clock special, presumably so the preview cannot outlast its
         // fixed 20-second end.
         if (preview)
         {
-            PowerupLauncher.emojis.Remove(SpecialPhone);
+            PowerupLauncher.emojis.Remove(SpecialClock);
         }
 
         // The first tick fires right away and uses the value left over from before. The 61 below

@@ -156,7 +156,7 @@ public class PowerupLauncher : MonoBehaviour
         // Set image on UI
         if(arcadeMode){
             // The copy only provides the Emoji icon and is destroyed at the end of this block.
-            GameObject nextSpecial = (GameObject)GameObject.Instantiate(emojis[nextSpecialIdx], this.transform.position, this.transform.rotation);
+            GameObject nextSpecial = GameObject.Instantiate(emojis[nextSpecialIdx], this.transform.position, this.transform.rotation);
             nextSpecial.name = emojis[nextSpecialIdx].name;
             Emoji emoji = nextSpecial.GetComponent<Emoji>();
             if (emoji.icon2D)
@@ -176,11 +176,11 @@ public class PowerupLauncher : MonoBehaviour
     }
 
     void LaunchSpecial(){
-        GameObject gameObject = (GameObject)GameObject.Instantiate(emojis[nextSpecialIdx], this.transform.position, this.transform.rotation);
-        gameObject.name = emojis[nextSpecialIdx].name;
+        GameObject special = GameObject.Instantiate(emojis[nextSpecialIdx], this.transform.position, this.transform.rotation);
+        special.name = emojis[nextSpecialIdx].name;
 
-        Emoji emoji = gameObject.GetComponent<Emoji>();
-        emoji.rb = gameObject.GetComponent<Rigidbody>();
+        Emoji emoji = special.GetComponent<Emoji>();
+        emoji.rb = special.GetComponent<Rigidbody>();
 
         if(emoji.name == "peach_special"){
             // The peach launches lower and slower: velocity (11.2, 11.2, 0) against (12, 12, 0)
@@ -197,8 +197,8 @@ public class PowerupLauncher : MonoBehaviour
         // 0.125 to 0.25 rad/s.
         emoji.rb.angularVelocity = new Vector3(
             0.0f,
-            Mathf.Pow(-1, (float)Random.Range(0, 10)) * Random.Range(0.125f, 0.25f),
-            Mathf.Pow(-1, (float)Random.Range(0, 10)) * Random.Range(0.125f, 0.25f));
+            Mathf.Pow(-1, Random.Range(0, 10)) * Random.Range(0.125f, 0.25f),
+            Mathf.Pow(-1, Random.Range(0, 10)) * Random.Range(0.125f, 0.25f));
         // Adds a random yaw between 60 and 120 degrees.
         emoji.rb.transform.rotation = emoji.rb.transform.rotation * Quaternion.Euler(0f, 90 + Random.Range(-30f, 30f), 0f);
 

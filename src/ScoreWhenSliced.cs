@@ -23,11 +23,11 @@ public class ScoreWhenSliced : AbstractSliceHandler
         if(!pc.GetComponent<PlayerControllerHunter>()){
             // only in Jungle Mode
             if (GameObject.Find("JungleMode")){
-                int value = ComboHandler.AddToCombo(scoreValue*2);
+                ComboHandler.AddToCombo(scoreValue*2);
                 Instantiate(Resources.Load("JungleModeAttack") as GameObject, transform.position, transform.rotation);
             }
             else{
-                int value = ComboHandler.AddToCombo(scoreValue); 
+                ComboHandler.AddToCombo(scoreValue); 
             }
         }
 

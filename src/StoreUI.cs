@@ -97,12 +97,11 @@ public class StoreUI : MonoBehaviour
             }
         }
         else{
-            FCStoreAssets assets = new FCStoreAssets();
-            List<string> gateNames = FCStoreAssets.EMOJI_PACK_CATEGORY.GoodItemIds;
+            List<string> packNames = FCStoreAssets.EMOJI_PACK_CATEGORY.GoodItemIds;
 
             List<GameObject> emojisInPack = new List<GameObject>();
 
-            foreach(string packName in gateNames){            
+            foreach(string packName in packNames){            
                 // A pack counts as owned only when its balance is exactly 1.
                 if (StoreInventory.GetItemBalance(packName) == 1)
                 {
@@ -131,12 +130,11 @@ public class StoreUI : MonoBehaviour
     {
         List<GameObject> emojisRegular = new List<GameObject>();
         List<GameObject> emojisSpecial = new List<GameObject>();
-        FCStoreAssets assets = new FCStoreAssets();
-        List<string> gateNames = FCStoreAssets.EMOJI_PACK_CATEGORY.GoodItemIds;
+        List<string> packNames = FCStoreAssets.EMOJI_PACK_CATEGORY.GoodItemIds;
 
         List<GameObject> emojisInPack = new List<GameObject>();
 
-        foreach(string packName in gateNames){            
+        foreach(string packName in packNames){            
             if (StoreInventory.GetItemBalance(packName) == 1)
             {
                 emojisInPack = Resources.LoadAll<GameObject>("emoji_pack_category/" + packName).ToList();                
@@ -153,7 +151,7 @@ public class StoreUI : MonoBehaviour
             }
         }
         // The bomb is added only here, so previews have no bomb.
-        UnityEngine.GameObject bomb = (Resources.Load("bomb") as GameObject);
+        GameObject bomb = Resources.Load("bomb") as GameObject;
         emojisRegular.Add(bomb);
         PowerupLauncher.emojis = emojisSpecial;
         GameObject.Find("EmojiLauncher").GetComponent<EmojiLauncher>().emojis = emojisRegular;

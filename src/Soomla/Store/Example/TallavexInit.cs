@@ -46,8 +46,8 @@ namespace Soomla.Store.Example
 
     void Awake()
     {
-      // -1 keeps the screen from dimming or sleeping while playing.
-      Screen.sleepTimeout = -1;
+      // Keeps the screen from dimming or sleeping while playing.
+      Screen.sleepTimeout = SleepTimeout.NeverSleep;
       Application.targetFrameRate = 120;
     }
     void Start()
@@ -108,7 +108,6 @@ namespace Soomla.Store.Example
       {
         this.GiveAll();
       }
-      FCStoreAssets store = new FCStoreAssets();
       // This list is the category's own list, so adding to it changes the shared static category.
       List<string> prefabs = FCStoreAssets.EMOJI_PACK_CATEGORY.GoodItemIds;
       if (!prefabs.Contains("emoji_pack_default"))
