@@ -1,4 +1,4 @@
-// The rounds (jobs 3–5), and Round: the moves that the round, slice, screen and rule tests share.
+// The rounds, and Round: the moves that the round, slice, screen and rule tests share.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// The rules the jobs rest on: combo banking, sledge message bands, arcade lives, the hunter queue, store ownership,
+// The rules the game rests on: combo banking, sledge message bands, arcade lives, the hunter queue, store ownership,
 // the pack preview and the no-ads purchase on the retry screen.
 using System.Linq;
 using Heyzap;

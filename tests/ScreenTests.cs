@@ -1,4 +1,4 @@
-// The screens: menu (job 2), retry screen (18), store (19), leaderboards (20), and pause and resume (21).
+// The screens: menu, retry screen, store, leaderboards, and pause and resume.
 using System.Linq;
 using Heyzap;
 using Soomla.Store;

@@ -1,4 +1,4 @@
-// Slicing and combos (job 6): a stroke cuts what it crosses in two; kills in one stroke make a combo, banked on release.
+// Slicing and combos: a stroke cuts what it crosses in two; kills in one stroke make a combo, banked on release.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class RuleTests2 : PowerPlay
+public class SpecialBarGradientAndTargetTests : PowerPlay
 {
     [Fact]
     public void ArcadeSpecialCountsFifteenSecondsOnlyAtNineLivesOrMore()
